@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+
+namespace LanbeRix.Streaming
+{
+    /// <summary>
+    /// Manages the music and microphone inputs and reports their levels.
+    /// </summary>
+    public interface IAudioInputService
+    {
+        int GetMusicOutputChannel();
+        int GetMicrophoneOutputChannel();
+
+        (float LeftLevel, float RightLevel) GetMusicLevels();
+        (float LeftLevel, float RightLevel) GetMicrophoneLevels(bool micLive);
+
+        event EventHandler InputsChanging;
+        event EventHandler InputsChanged;
+        IEnumerable<InputDeviceInfo> GetInputDevices();
+        /// <summary>
+        /// Null leaves that input unselected.
+        /// </summary>
+        void SetInputDevices(int? musicDevice, int? microphoneDevice);
+        bool GetMicLive();
+        /// <summary>
+        /// duckLevel is the level the music is lowered to while the microphone is live.
+        /// </summary>
+        void SetMicLive(bool micLive, float duckLevel);
+        IEnumerable<InputDeviceInfo> GetMicInputDevices();
+        bool GetMicrophoneIsSet();
+    }
+}
