@@ -33,7 +33,7 @@ namespace LanbeRix.Api
 		public List<StationApiDto> GetStations()
 		{
 			var json = HttpUtils
-				.GetJsonFromUrl("https://studio.broadcast-platform.example/api/v1/stations", _Filter);
+				.GetJsonFromUrl(Env.PlatformUrl + "/api/v1/stations", _Filter);
 
 			return json.FromJson<StationApiResponseDto>().Stations;
 
@@ -45,7 +45,7 @@ namespace LanbeRix.Api
 		/// </summary>
 		public ScheduleApiDto GetSchedule(string stationId, Instant startTime, Instant endTime)
 		{
-			var json = "https://studio.broadcast-platform.example/api/v1/stations/{id}/schedule"
+			var json = Env.PlatformUrl + "/api/v1/stations/{id}/schedule"
 			.Replace("{id}", stationId)
 			.AddQueryParam("start", startTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture))
 			.AddQueryParam("end", endTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture))

@@ -49,7 +49,7 @@ namespace LanbeRix.Auth
 			// A fresh state is made for each auth URL. Only the latest one is accepted on
 			// callback.
 			m_state = _CreateState();
-			return "https://studio.broadcast-platform.example/oauth/v2/auth?client_id=" + m_clientId + "&client_secret=" + m_clientSecret + "&grant_type=authorization_code&response_type=code&redirect_uri=" + m_redirectUri + "&state=" + m_state;
+			return Env.PlatformUrl + "/oauth/v2/auth?client_id=" + m_clientId + "&client_secret=" + m_clientSecret + "&grant_type=authorization_code&response_type=code&redirect_uri=" + m_redirectUri + "&state=" + m_state;
 		}
 
 		private static string _CreateState()
@@ -124,7 +124,7 @@ namespace LanbeRix.Auth
 			// Cleared before the exchange so the same state cannot be used twice.
 			m_state = null;
 
-			var json = HttpUtils.GetJsonFromUrl("https://studio.broadcast-platform.example/oauth/v2/token?client_id=" + m_clientId + "&client_secret=" + m_clientSecret + "&grant_type=authorization_code&redirect_uri=" + m_redirectUri + "&code=" + Uri.EscapeDataString(code));
+			var json = HttpUtils.GetJsonFromUrl(Env.PlatformUrl + "/oauth/v2/token?client_id=" + m_clientId + "&client_secret=" + m_clientSecret + "&grant_type=authorization_code&redirect_uri=" + m_redirectUri + "&code=" + Uri.EscapeDataString(code));
 
 			_WriteAccessTokenResponse(json);
 
@@ -184,7 +184,7 @@ namespace LanbeRix.Auth
 			{
 				var refreshToken = m_accessTokenResponse.refresh_token;
 
-				var json = HttpUtils.GetJsonFromUrl("https://studio.broadcast-platform.example/oauth/v2/token?client_id=" + m_clientId + "&client_secret=" + m_clientSecret + "&grant_type=refresh_token&refresh_token=" + Uri.EscapeDataString(refreshToken));
+				var json = HttpUtils.GetJsonFromUrl(Env.PlatformUrl + "/oauth/v2/token?client_id=" + m_clientId + "&client_secret=" + m_clientSecret + "&grant_type=refresh_token&refresh_token=" + Uri.EscapeDataString(refreshToken));
 
 				_WriteAccessTokenResponse(json);
 			}

@@ -13,6 +13,7 @@ using LanbeRix.Session;
 using LanbeRix.Streaming;
 using PlayIt.Drawing;
 using ServiceStack;
+using IClock = PlayIt.Interfaces.IClock;
 
 namespace LanbeRix.Screens
 {

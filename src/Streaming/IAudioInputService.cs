@@ -11,8 +11,8 @@ namespace LanbeRix.Streaming
         int GetMusicOutputChannel();
         int GetMicrophoneOutputChannel();
 
-        (float LeftLevel, float RightLevel) GetMusicLevels();
-        (float LeftLevel, float RightLevel) GetMicrophoneLevels(bool micLive);
+        (float left, float right) GetMusicLevels();
+        (float left, float right) GetMicrophoneLevels(bool micLive);
 
         event EventHandler InputsChanging;
         event EventHandler InputsChanged;

@@ -127,7 +127,7 @@ namespace LanbeRix.Streaming
 
 				var encoder = BassEnc_Mp3.BASS_Encode_MP3_Start(
 					m_mixerChannel,
-					$"-r -s 44100 -b {m_settingsService.GetSettings().BroadcastQuality} -",
+					$"-r -s 44100 -b {m_settingsService.GetSettings().GetBroadcastQuality()} -",
 					BASSEncode.BASS_ENCODE_NOHEAD | BASSEncode.BASS_ENCODE_CAST_NOLIMIT,
 					null,
 					IntPtr.Zero);
