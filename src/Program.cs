@@ -62,7 +62,7 @@ namespace LanbeRix
 			var taskRunner = new TaskRunner();
 			var periodicTaskRunnerFactory = new PeriodicTaskRunnerFactory();
 			var timerFactory = new TimerFactory();
-			var clock = new SystemClock();
+			var clock = new SystemTimeClock();
 			var settingsService = new FileSettingsService<ApplicationSettings>(Path.Combine(dataFolder, "settings.xml"));
 
 			var loginHandler = new LoginHandler(periodicTaskRunnerFactory, dataFolder);

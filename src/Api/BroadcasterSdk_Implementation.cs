@@ -45,7 +45,7 @@ namespace LanbeRix.Api
 		/// </summary>
 		public ScheduleApiDto GetSchedule(string stationId, Instant startTime, Instant endTime)
 		{
-			var json = Env.PlatformUrl + "/api/v1/stations/{id}/schedule"
+			var json = (Env.PlatformUrl + "/api/v1/stations/{id}/schedule")
 			.Replace("{id}", stationId)
 			.AddQueryParam("start", startTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture))
 			.AddQueryParam("end", endTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture))
