@@ -136,7 +136,7 @@ namespace LanbeRix.Streaming
 				// and the caller sees an exception.
 				if (BassEnc.BASS_Encode_CastInit(encoder, $"{streamDetails.Hostname}:{streamDetails.Port}",
 					streamDetails.Password, BassEnc.BASS_ENCODE_TYPE_MP3,
-					"name", "url", "genre", null, null, 128, false))
+					"name", "url", "genre", null, null, m_settingsService.GetSettings().GetBroadcastQuality(), false))
 				{
 					m_explicitlyDisconnected = false;
 					m_disconnectedFromEventId = null;
