@@ -24,7 +24,17 @@ namespace LanbeRix
 			Marshal.Copy(font, 0, memory, font.Length);
 			var collection = new PrivateFontCollection();
 			collection.AddMemoryFont(memory, font.Length);
-			return collection.Families[0];
+			var family = collection.Families[0];
+			// libgdiplus (Mono) measures fonts from a private collection wrongly, so an installed
+			// font of the same name is taken where there is one.
+			try
+			{
+				return new FontFamily(family.Name);
+			}
+			catch (ArgumentException)
+			{
+				return family;
+			}
 		}
 	}
 }

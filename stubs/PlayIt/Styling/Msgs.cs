@@ -1,0 +1,20 @@
+// Stand-in for the PlayIt framework: Windows message numbers seen by message filters.
+namespace PlayIt.Styling
+{
+	public enum Msgs
+	{
+		WM_KEYDOWN = 0x0100,
+		WM_SYSKEYDOWN = 0x0104,
+		WM_NCLBUTTONDOWN = 0x00A1,
+		WM_NCLBUTTONDBLCLK = 0x00A3,
+		WM_NCRBUTTONDOWN = 0x00A4,
+		WM_NCRBUTTONDBLCLK = 0x00A6,
+		WM_LBUTTONDOWN = 0x0201,
+		WM_LBUTTONDBLCLK = 0x0203,
+		WM_RBUTTONDOWN = 0x0204,
+		WM_RBUTTONDBLCLK = 0x0206,
+		WM_MBUTTONDOWN = 0x0207,
+		WM_MBUTTONDBLCLK = 0x0209,
+		WM_MOUSEWHEEL = 0x020A
+	}
+}
