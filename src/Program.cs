@@ -53,9 +53,7 @@ namespace LanbeRix
 		/// </summary>
 		internal static MainForm CreateMainForm(string dataFolder)
 		{
-			// Schedule event times are ISO-8601 instants, such as 2026-12-14T10:00:00Z.
-			JsConfig<Instant>.DeSerializeFn = text => InstantPattern.ExtendedIso.Parse(text).Value;
-			JsConfig<Instant>.SerializeFn = instant => InstantPattern.ExtendedIso.Format(instant);
+			ReadInstantsAsIso();
 			// Device 0 is the no-sound device the mixer plays on.
 			Bass.BASS_Init(0, 44100, BASSInit.BASS_DEVICE_DEFAULT, IntPtr.Zero);
 
@@ -84,6 +82,15 @@ namespace LanbeRix
 
 			loginHandler.Initialise();
 			return mainForm;
+		}
+
+		/// <summary>
+		/// Schedule event times are ISO-8601 instants, such as 2026-12-14T10:00:00Z.
+		/// </summary>
+		internal static void ReadInstantsAsIso()
+		{
+			JsConfig<Instant>.DeSerializeFn = text => InstantPattern.ExtendedIso.Parse(text).Value;
+			JsConfig<Instant>.SerializeFn = instant => InstantPattern.ExtendedIso.Format(instant);
 		}
 
 		/// <summary>

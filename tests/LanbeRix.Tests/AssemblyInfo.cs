@@ -1,0 +1,4 @@
+using Xunit;
+
+// The tests share static settings (Env), the local servers' ports and the audio stand-in.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
