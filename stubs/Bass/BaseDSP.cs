@@ -36,7 +36,7 @@ namespace Un4seen.Bass.Misc
 		/// <summary>
 		/// 32: channels here carry 32-bit float samples.
 		/// </summary>
-		public int ChannelBitwidth => 32;
+		public virtual int ChannelBitwidth => 32;
 
 		/// <summary>
 		/// Edits length bytes of interleaved samples at buffer in place.
