@@ -62,6 +62,36 @@ namespace LanbeRix.Tests
 			}
 		}
 
+		/// <summary>
+		/// A station taken off the account while it was live: back on the stations screen the
+		/// dropdown still holds it, and Continue with it must still end the loading with
+		/// StateChanged, or the window stays on "Loading station" (the live screen's
+		/// ScheduleLoaded handler must not throw when no station is selected).
+		/// </summary>
+		[Fact]
+		public void ContinueWithAStationGoneFromTheAccountEndsTheLoading()
+		{
+			var gone = false;
+			using (var session = new PlatformSession(api => new EditedStationApi(api, list => list.Where(o => !gone || o.Id != "202").ToList())))
+			{
+				var screen = new StationsScreenModel(session.Session, new TaskRunner());
+				var live = LiveScreen(session, new SwitchedStream(), new AnsweringMessages(null));
+				session.SelectStation("202");
+				screen.StationDropdown.SelectedObject.Value = session.Session.GetSelectedStation();
+				gone = true;
+				var states = session.States;
+				live.ClickReturnToStations();
+				// The reload raises StateChanged as it starts and as it ends.
+				TestUi.Until(() => session.States == states + 2, "the stations");
+				Assert.Equal(2, session.Session.Stations.Count);
+
+				states = session.States;
+				TestUi.Click(screen.ContinueButton);
+				TestUi.Until(() => session.States >= states + 2, "the end of the loading");
+				Assert.False(session.Session.LoadingStation);
+			}
+		}
+
 		[Theory]
 		[InlineData(null, "")]
 		[InlineData("Torve Van Late Night Mix", "Torve Van Late Night Mi…")]
