@@ -76,18 +76,20 @@ namespace LanbeRix.Tests
 			{
 				var screen = new StationsScreenModel(session.Session, new TaskRunner());
 				var live = LiveScreen(session, new SwitchedStream(), new AnsweringMessages(null));
-				session.SelectStation("202");
-				screen.StationDropdown.SelectedObject.Value = session.Session.GetSelectedStation();
-				gone = true;
-				var states = session.States;
-				live.ClickReturnToStations();
-				// The reload raises StateChanged as it starts and as it ends.
-				TestUi.Until(() => session.States == states + 2, "the stations");
-				Assert.Equal(2, session.Session.Stations.Count);
-
-				states = session.States;
+				session.SignIn();
+				// Each load raises StateChanged as it starts and as it ends; here the stations
+				// load, the station 202 loads, the stations reload and the station 202 loads again.
+				TestUi.Until(() => session.States == 2, "the stations");
+				screen.StationDropdown.SelectedObject.Value = session.Session.Stations.Single(o => o.Id == "202");
 				TestUi.Click(screen.ContinueButton);
-				TestUi.Until(() => session.States >= states + 2, "the end of the loading");
+				TestUi.Until(() => session.States == 4, "the station");
+
+				gone = true;
+				live.ClickReturnToStations();
+				TestUi.Until(() => session.States == 6, "the stations again");
+				Assert.Equal(2, session.Session.Stations.Count);
+				TestUi.Click(screen.ContinueButton);
+				TestUi.Until(() => session.States == 8, "the end of the loading");
 				Assert.False(session.Session.LoadingStation);
 			}
 		}
