@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using PlayIt.Common;
 using Xunit;
 
@@ -56,6 +57,26 @@ namespace LanbeRix.Tests
 			}
 		}
 
+		[Fact]
+		public void SettingsDialogShowsTheModelAndClosesOnSave()
+		{
+			using (var folder = new TempDataFolder())
+			using (var form = new SettingsForm())
+			{
+				var settings = new FileSettingsService<ApplicationSettings>(folder.SettingsFile);
+				settings.SetSettings(new ApplicationSettings { MusicInput = Loopback, MicInput = UsbMic, DuckingLevel = 30, BroadcastQuality = 64 });
+				var dialog = new SettingsFormModel(new RecordedInputs(), settings, new SwitchedStream());
+				form.SetModel(dialog);
+				form.Show();
+				var shown = _Controls(form).OfType<ComboBox>().Select(o => o.Text).OrderBy(o => o);
+				Assert.Equal(new[] { "30%", "FM Radio (64kbps)", "Microphone (USB Stand-in Mic)", "Speakers (loopback)" }, shown);
+
+				TestUi.Click(dialog.OkButton);
+				Assert.Equal(DialogResult.OK, form.DialogResult);
+				Assert.False(form.Visible);
+			}
+		}
+
 		[Theory]
 		[InlineData("same device", "The music audio input and microphone audio input must be different.")]
 		[InlineData("no file", "Please select a location for the track information text file.")]
@@ -100,6 +121,11 @@ namespace LanbeRix.Tests
 				Assert.Equal(Loopback, dialog.MusicAudioInput.SelectedObject.Id);
 				Assert.Null(dialog.MicAudioInput.SelectedObject);
 			}
+		}
+
+		private static IEnumerable<Control> _Controls(Control parent)
+		{
+			return parent.Controls.Cast<Control>().SelectMany(o => new[] { o }.Concat(_Controls(o)));
 		}
 	}
 }
