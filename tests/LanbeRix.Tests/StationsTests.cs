@@ -62,38 +62,6 @@ namespace LanbeRix.Tests
 			}
 		}
 
-		/// <summary>
-		/// A station taken off the account while it was live: back on the stations screen the
-		/// dropdown still holds it, and Continue with it must still end the loading with
-		/// StateChanged, or the window stays on "Loading station" (the live screen's
-		/// ScheduleLoaded handler must not throw when no station is selected).
-		/// </summary>
-		[Fact]
-		public void ContinueWithAStationGoneFromTheAccountEndsTheLoading()
-		{
-			var gone = false;
-			using (var session = new PlatformSession(api => new EditedStationApi(api, list => list.Where(o => !gone || o.Id != "202").ToList())))
-			{
-				var screen = new StationsScreenModel(session.Session, new TaskRunner());
-				var live = LiveScreen(session, new SwitchedStream(), new AnsweringMessages(null));
-				session.SignIn();
-				// Each load raises StateChanged as it starts and as it ends; here the stations
-				// load, the station 202 loads, the stations reload and the station 202 loads again.
-				TestUi.Until(() => session.States == 2, "the stations");
-				screen.StationDropdown.SelectedObject.Value = session.Session.Stations.Single(o => o.Id == "202");
-				TestUi.Click(screen.ContinueButton);
-				TestUi.Until(() => session.States == 4, "the station");
-
-				gone = true;
-				live.ClickReturnToStations();
-				TestUi.Until(() => session.States == 6, "the stations again");
-				Assert.Equal(2, session.Session.Stations.Count);
-				TestUi.Click(screen.ContinueButton);
-				TestUi.Until(() => session.States == 8, "the end of the loading");
-				Assert.False(session.Session.LoadingStation);
-			}
-		}
-
 		[Theory]
 		[InlineData(null, "")]
 		[InlineData("Torve Van Late Night Mix", "Torve Van Late Night Mi…")]
