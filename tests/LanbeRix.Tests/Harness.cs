@@ -53,6 +53,8 @@ namespace LanbeRix.Tests
 		public PlatformSession(Func<ITorveVanApiService, ITorveVanApiService> wrapApi = null)
 		{
 			_ = Servers.PlatformUrl;
+			// As the start does, before any schedule is read: ServiceStack keeps the first reader.
+			Program.ReadInstantsAsIso();
 			Login = new LoginHandler(new PeriodicTaskRunnerFactory(), Folder.Path);
 			var api = new TorveVanApiService(Login);
 			Session = new TorveVanSessionService(Login, wrapApi?.Invoke(api) ?? api, new TaskRunner(), new PeriodicTaskRunnerFactory(), new SystemTimeClock());
