@@ -12,6 +12,7 @@ using System.Windows.Forms;
 using PlayIt.Drawing;
 using PlayIt.Interfaces;
 using LanbeRix.Api;
+using LanbeRix.CustomControls;
 using LanbeRix.Auth;
 using LanbeRix.Screens;
 using LanbeRix.Session;
@@ -136,10 +137,13 @@ namespace LanbeRix.Tests
 		}
 
 		/// <summary>
-		/// Clicks the model as its control would, in the row'th 30 px row of a 200×60 control.
+		/// Clicks the model as its control would, in the row'th 30 px row of a 200×60 control. A
+		/// button is clicked once it is enabled, as a user would: screens refresh every 500 ms.
 		/// </summary>
 		public static void Click(CanvasControlModelBase model, int row = 0)
 		{
+			if (model is FancyButtonModel button)
+				Until(() => button.Enabled.Value, "the button");
 			using (var host = new CanvasControl { Size = new Size(200, 60) })
 			{
 				host.SetModel(model);

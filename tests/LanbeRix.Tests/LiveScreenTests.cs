@@ -44,13 +44,13 @@ namespace LanbeRix.Tests
 				rig.SignIn("202");
 				rig.At(-3);
 
-				StreamRig.Click(model.ConnectButton);
+				TestUi.Click(model.ConnectButton);
 				_AssertStatus(model, "Connected, Waiting for Event", BrandColors.Yellow);
 
 				rig.Clock.Set(rig.Clock.GetTime() + NodaTime.Duration.FromMinutes(13));
 				_AssertStatus(model, "Broadcasting Live", BrandColors.TorveVanRed);
 
-				StreamRig.Click(model.ConnectButton);
+				TestUi.Click(model.ConnectButton);
 				_AssertStatus(model, "Disconnected", BrandColors.LightGrey);
 			}
 		}

@@ -130,18 +130,6 @@ namespace LanbeRix.Tests
 			return true;
 		}
 
-		/// <summary>
-		/// A left click in the middle of the button, as its canvas control delivers one.
-		/// </summary>
-		public static void Click(CanvasControlModelBase button)
-		{
-			using (var host = new CanvasControl { Size = new Size(100, 40) })
-			{
-				host.SetModel(button);
-				button.MouseDown(new Point(50, 20), MouseButtons.Left);
-				button.MouseUp(new Point(50, 20), MouseButtons.Left);
-			}
-		}
 
 		/// <summary>
 		/// A field of the source on icecast's /live mount, as status-json.xsl shows it; null without

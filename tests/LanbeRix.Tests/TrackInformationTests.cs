@@ -24,13 +24,13 @@ namespace LanbeRix.Tests
 				model.TrackInformation.Text.Value = "Before the show";
 				model.TrackInformation.PressKey(new KeyPressEventArgs('\r'));
 
-				StreamRig.Click(model.ConnectButton);
+				TestUi.Click(model.ConnectButton);
 				Assert.True(StreamRig.Until(() => StreamRig.Icecast("title") == "Before the show"));
 				Assert.True(StreamRig.Until(rig.Stream.IsConnected));
 
 				var title = "Now playing: " + new string('x', Env.MaxMetadataLength);
 				model.TrackInformation.Text.Value = title;
-				StreamRig.Click(model.SendTrackInformationButton);
+				TestUi.Click(model.SendTrackInformationButton);
 				Assert.True(StreamRig.Until(() => StreamRig.Icecast("title") == title.Substring(0, Env.MaxMetadataLength)));
 			}
 		}

@@ -8,10 +8,14 @@ namespace PlayIt.Common.Utils.Extensions
 	{
 		/// <summary>
 		/// Posts the action to the UI thread (BeginInvoke on the control, or its nearest ancestor
-		/// with a handle) when called from another thread; otherwise runs it at once.
+		/// with a handle) when called from another thread; otherwise runs it at once, unless the
+		/// control is disposed.
 		/// </summary>
 		public static void OnUiThread(this Control control, Action action)
 		{
+			// A disposed control shows nothing more.
+			if (control.IsDisposed)
+				return;
 			var owner = control;
 			while (owner != null && !owner.IsHandleCreated)
 				owner = owner.Parent;
