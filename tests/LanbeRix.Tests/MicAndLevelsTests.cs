@@ -67,7 +67,8 @@ namespace LanbeRix.Tests
 				rig.Stream.SetMicLive(true);
 				Thread.Sleep(100);
 
-				Assert.InRange(_LoudestLevel(rig) / offAir, factor * 0.85, factor * 1.15);
+				// The melody fades per note, so two loudest readings differ by up to a quarter.
+				Assert.InRange(_LoudestLevel(rig) / offAir, factor * 0.7, factor * 1.3);
 			}
 		}
 
