@@ -132,8 +132,8 @@ namespace LanbeRix.Streaming
 					null,
 					IntPtr.Zero);
 
-				// The Icecast-style address is host:port; on failure the encoder handle is dropped
-				// and the caller sees an exception.
+				// The Icecast-style address is host:port; on failure the encoder is stopped and the
+				// caller sees an exception.
 				if (BassEnc.BASS_Encode_CastInit(encoder, $"{streamDetails.Hostname}:{streamDetails.Port}",
 					streamDetails.Password, BassEnc.BASS_ENCODE_TYPE_MP3,
 					"name", "url", "genre", null, null, m_settingsService.GetSettings().GetBroadcastQuality(), false))
@@ -146,6 +146,7 @@ namespace LanbeRix.Streaming
 				}
 				else
 				{
+					BassEnc.BASS_Encode_Stop(encoder);
 					m_castingEncodeChannel = 0;
 					throw new InvalidOperationException("Failed to start.");
 				}

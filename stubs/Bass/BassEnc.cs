@@ -41,18 +41,12 @@ namespace Un4seen.Bass.AddOn.Enc
 
 		/// <summary>
 		/// Connects to a SHOUTcast v1 server ("host:port"; the source port is port+1) and starts
-		/// sending the encoder's output. On failure the encoder is stopped, since the caller drops it.
+		/// sending the encoder's output. On failure the encoder goes on running; the caller stops it.
 		/// </summary>
 		public static bool BASS_Encode_CastInit(int handle, string server, string pass, string content, string name, string url,
 			string genre, string desc, string headers, int bitrate, bool pub)
 		{
-			var encoder = Encoder.Get(handle);
-			if (encoder == null)
-				return false;
-			if (encoder.Cast(server, pass, content, name, url, genre, desc, headers, bitrate, pub))
-				return true;
-			encoder.Stop();
-			return false;
+			return Encoder.Get(handle)?.Cast(server, pass, content, name, url, genre, desc, headers, bitrate, pub) == true;
 		}
 
 		/// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Threading;
 using Xunit;
 
@@ -29,7 +30,8 @@ namespace LanbeRix.Tests
 		}
 
 		/// <summary>
-		/// Station 203's password is not the server's; null: signed in, no station selected.
+		/// Station 203's password is not the server's; null: signed in, no station selected. A failed
+		/// attempt leaves no encoder (lame) running.
 		/// </summary>
 		[Theory]
 		[InlineData("203", "Failed to start.")]
@@ -39,11 +41,13 @@ namespace LanbeRix.Tests
 			using (var rig = new StreamRig())
 			{
 				rig.SignIn(station);
+				var encoders = Process.GetProcessesByName("lame").Length;
 
 				Assert.Equal(message, Assert.Throws<InvalidOperationException>(rig.Stream.Connect).Message);
 				Assert.False(rig.Stream.IsConnected());
 				Assert.False(rig.Stream.IsConnecting());
 				Assert.Null(StreamRig.Icecast());
+				Assert.True(StreamRig.Until(() => Process.GetProcessesByName("lame").Length <= encoders));
 			}
 		}
 
