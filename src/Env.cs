@@ -13,7 +13,8 @@ namespace LanbeRix
 		public const int MaxMetadataLength = 128;
 
 		/// <summary>
-		/// When false, a lone station is selected by itself and a failed station list signs out.
+		/// When false, a lone station is selected by itself and an empty or failed station
+		/// list signs out.
 		/// </summary>
 		public static bool RequireStationSelection { get; set; }
 

@@ -219,7 +219,7 @@ namespace LanbeRix.Session
 			{
 				// If there are no stations then sign out, otherwise if there is just one
 				// station then log into that
-				if (Stations == null)
+				if (Stations == null || Stations.Count == 0)
 				{
 					SignOut();
 					return;

@@ -34,26 +34,27 @@ namespace LanbeRix.Tests
 		}
 
 		/// <summary>
-		/// Unless a choice is required, a lone station is selected by itself and a station list
-		/// the platform refuses signs out.
+		/// Unless a choice is required, a lone station is selected by itself, and a station list
+		/// the platform refuses or that is empty signs out.
 		/// </summary>
 		[Theory]
-		[InlineData(false, true, "201")]
-		[InlineData(true, true, null)]
-		[InlineData(false, false, null)]
-		public void StationListSelectsALoneStationOrSignsOut(bool requireSelection, bool tokenAccepted, string selected)
+		[InlineData(false, true, 1, "201", true)]
+		[InlineData(true, true, 1, null, true)]
+		[InlineData(false, false, 1, null, false)]
+		[InlineData(false, true, 0, null, false)]
+		public void StationListSelectsALoneStationOrSignsOut(bool requireSelection, bool tokenAccepted, int stations, string selected, bool signedIn)
 		{
 			Env.RequireStationSelection = requireSelection;
 			try
 			{
-				using (var session = new PlatformSession(api => new EditedStationApi(api, list => list.Take(1).ToList())))
+				using (var session = new PlatformSession(api => new EditedStationApi(api, list => list.Take(stations).ToList())))
 				{
 					session.Restore(tokenAccepted ? PlatformSession.SavedToken : "{\"access_token\":\"revoked\",\"refresh_token\":\"revoked\"}");
 					// The load raises StateChanged as it starts and as it ends, selects or signs out.
 					TestUi.Until(() => session.States >= 2, "the stations");
 					Assert.Equal(selected, session.Session.GetSelectedStation()?.Id);
-					Assert.Equal(tokenAccepted, session.Login.AccessToken != null);
-					Assert.Equal(tokenAccepted, File.Exists(session.Folder.TokenFile));
+					Assert.Equal(signedIn, session.Login.AccessToken != null);
+					Assert.Equal(signedIn, File.Exists(session.Folder.TokenFile));
 				}
 			}
 			finally
