@@ -141,7 +141,8 @@ namespace LanbeRix.CustomControls
                     var format = new StringFormat();
                     format.Alignment = StringAlignment.Center;
                     format.LineAlignment = StringAlignment.Center;
-                    g.DrawString(Text, m_font, m_textBrush, _Rect, format);
+                    g.DrawString(Text, m_font, m_textBrush, new RectangleF(0, 0, _Rect.Width, _Rect.Height), format);
+                    format.Dispose();
                 }
             }
 

@@ -40,6 +40,8 @@ namespace LanbeRix.CustomControls
         private readonly ImageElement m_chevronImage;
         private static readonly StaticIconProvider s_iconProvider;
         private int m_offset;
+        private Region m_clipRegion;
+        private RectangleF m_clipRect;
 
         /// <summary>
         /// The chevron icons are shared by every closed generic type, so they load once per T, not
@@ -115,8 +117,15 @@ namespace LanbeRix.CustomControls
             float top = m_itemHeight;
             var itemHeight = m_itemHeight;
             // Clip to the rounded outline, so that square item backgrounds do not paint past the
-            // round corners.
-            var clipRegion = new Region(PlayIt.Drawing.GraphicsExtensions.GetRoundedRectanglePath(_Rect.Left, _Rect.Top, _Rect.Width-1, _Rect.Height-1, m_border.Radius.Value));
+            // round corners. The region is rebuilt only when the rect changes.
+            if (m_clipRegion == null || m_clipRect != _Rect)
+            {
+                m_clipRegion?.Dispose();
+                m_clipRect = _Rect;
+                using (var path = PlayIt.Drawing.GraphicsExtensions.GetRoundedRectanglePath(_Rect.Left, _Rect.Top, _Rect.Width-1, _Rect.Height-1, m_border.Radius.Value))
+                    m_clipRegion = new Region(path);
+            }
+            var clipRegion = m_clipRegion;
             if (SelectedObject.Value != null && !_Expanded)
             {
                 T item = SelectedObject;
@@ -316,7 +325,7 @@ namespace LanbeRix.CustomControls
                 float fImageWidth = _Rect.Height*0.8f;
                 float fImageHeight = fImageWidth;
                 float fImageLeft = fImageMargin;
-                float fImageY = _Rect.X + _Rect.Height/2f - fImageHeight/2;
+                float fImageY = _Rect.Height/2f - fImageHeight/2;
                 float fImageRight = fImageLeft + fImageWidth;
                 var rectImage = new RectangleF(_Rect.X + fImageLeft, _Rect.Top + fImageY, fImageWidth, fImageHeight);
                 yield return m_imageElement.SetClipRegion(ClipRegion).SetRectEx(rectImage);

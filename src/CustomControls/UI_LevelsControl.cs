@@ -136,6 +136,7 @@ namespace LanbeRix.CustomControls
 					var rect = _Rect;
 
 					g.DrawString("Levels", m_font, m_textBrush, new RectangleF(0, 0, rect.Width, rect.Height * titleHeightRatio), stringFormat);
+					stringFormat.Dispose();
 
 					var diameter = 8f;
 					var rows = 11;
