@@ -12,7 +12,7 @@ namespace LanbeRix.CustomControls
 	/// <summary>
 	/// Microphone toggle that repaints every 50 ms to show the live mic level.
 	/// </summary>
-	public class MicLiveControlModel : CanvasControlModelBase
+	public class MicLiveControlModel : CanvasControlModelBase, IDisposable
 	{
 		#region Private Fields
 
@@ -37,6 +37,17 @@ namespace LanbeRix.CustomControls
 				Redraw();
 			});
 			m_multimediaTimer.Start();
+		}
+		#endregion
+
+		#region Public Methods
+
+		/// <summary>
+		/// Stops the redraw timer, for when the hosting control goes away.
+		/// </summary>
+		public void Dispose()
+		{
+			m_multimediaTimer.Stop();
 		}
 		#endregion
 

@@ -9,7 +9,7 @@ namespace LanbeRix.CustomControls
 	/// <summary>
 	/// Stereo meter that repaints every 50 ms from the levels callback.
 	/// </summary>
-	public class LevelsControlModel : CanvasControlModelBase
+	public class LevelsControlModel : CanvasControlModelBase, IDisposable
 	{
 		#region Private Fields
 
@@ -33,6 +33,17 @@ namespace LanbeRix.CustomControls
 				Redraw();
 			});
 			m_multimediaTimer.Start();
+		}
+		#endregion
+
+		#region Public Methods
+
+		/// <summary>
+		/// Stops the redraw timer, for when the hosting control goes away.
+		/// </summary>
+		public void Dispose()
+		{
+			m_multimediaTimer.Stop();
 		}
 		#endregion
 

@@ -17,6 +17,11 @@ namespace LanbeRix.Screens
             {
                 components.Dispose();
             }
+            if (disposing && m_model != null)
+            {
+                m_model.MicLive.Dispose();
+                m_model.Levels.Dispose();
+            }
             base.Dispose(disposing);
         }
 

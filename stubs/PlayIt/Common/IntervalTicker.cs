@@ -9,7 +9,7 @@ namespace PlayIt.Common
 	/// Calls its handlers every interval on a thread-pool thread, the first time one interval after
 	/// Start. A tick that comes while the last one still runs is skipped, so handlers never overlap,
 	/// and a handler that throws is reported without stopping the others. Started tickers are held
-	/// here, as callers often keep no reference after Start.
+	/// here until Stop, as callers often keep no reference after Start.
 	/// </summary>
 	internal sealed class IntervalTicker
 	{
@@ -45,6 +45,16 @@ namespace PlayIt.Common
 					return;
 				m_started.Add(this);
 				m_timer = new Timer(_Tick, null, m_intervalMs, m_intervalMs);
+			}
+		}
+
+		public void Stop()
+		{
+			lock (m_started)
+			{
+				m_timer?.Dispose();
+				m_timer = null;
+				m_started.Remove(this);
 			}
 		}
 

@@ -27,5 +27,10 @@ namespace PlayIt.Common
 		{
 			m_ticker.Start();
 		}
+
+		public void Stop()
+		{
+			m_ticker.Stop();
+		}
 	}
 }
