@@ -141,7 +141,7 @@ namespace LanbeRix.CustomControls
             else
             {   
                 yield return _Element("Item_Placeholder", () => new TextElement("Placeholder"))
-                    .SetRenderMethod(TextElement.RenderMethod.GDI)
+                    .SetRenderMethod(TextElement.RenderMethod.Gdi)
                     .SetFontSize(12f)
                     .SetFontFamily(BrandFonts.BrownRegular)
                     .SetText(UnselectedText)
@@ -298,7 +298,7 @@ namespace LanbeRix.CustomControls
             {
                 Item = item;
                 m_textFunc = textFunc;
-                m_textElement = new TextElement("Text").SetRenderMethod(TextElement.RenderMethod.GDI).SetFontFamily(BrandFonts.BrownRegular).SetFontSize(12f);
+                m_textElement = new TextElement("Text").SetRenderMethod(TextElement.RenderMethod.Gdi).SetFontFamily(BrandFonts.BrownRegular).SetFontSize(12f);
                 m_imageElement = new ImageElement("", iconProvider);
                 m_imageElement.SetImageKey(idFunc(item));
                 m_backgroundElement = new RectangleElement("");

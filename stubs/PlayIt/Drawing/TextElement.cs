@@ -8,7 +8,7 @@ namespace PlayIt.Drawing
 {
 	/// <summary>
 	/// One line of text in the rect (ellipsis when too long), horizontally Near and vertically
-	/// centred unless set otherwise. GDI draws with TextRenderer, ClearType with GDI+.
+	/// centred unless set otherwise. Gdi draws with TextRenderer, ClearType with GDI+.
 	/// </summary>
 	public class TextElement : CanvasElement
 	{
@@ -23,8 +23,7 @@ namespace PlayIt.Drawing
 
 		public enum RenderMethod
 		{
-			GDI,
-			Gdi = GDI,
+			Gdi,
 			ClearType
 		}
 
@@ -83,7 +82,7 @@ namespace PlayIt.Drawing
 		/// <summary>The size of the text on one line with no width limit.</summary>
 		public SizeF MeasureUnconstrained()
 		{
-			if (m_renderMethod == RenderMethod.GDI)
+			if (m_renderMethod == RenderMethod.Gdi)
 				return TextRenderer.MeasureText(m_text, _Font, Size.Empty, TextFormatFlags.NoPadding | TextFormatFlags.SingleLine);
 			lock (s_measureGraphics)
 				return s_measureGraphics.MeasureString(m_text, _Font);
@@ -94,7 +93,7 @@ namespace PlayIt.Drawing
 		protected override void _PaintBackground(Graphics g)
 		{
 			var rect = new RectangleF(0, 0, _Rect.Width, _Rect.Height);
-			if (m_renderMethod == RenderMethod.GDI)
+			if (m_renderMethod == RenderMethod.Gdi)
 			{
 				var flags = TextFormatFlags.SingleLine | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPadding
 					| TextFormatFlags.PreserveGraphicsClipping | TextFormatFlags.PreserveGraphicsTranslateTransform
