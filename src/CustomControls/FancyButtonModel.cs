@@ -5,8 +5,6 @@ namespace LanbeRix.CustomControls
     using System.Drawing;
     using System.Drawing.Drawing2D;
     using System.Windows.Forms;
-    using Common.UI.Extensions;
-    using Extensions;
     using PlayIt.Changeable;
     using PlayIt.Common;
     using PlayIt.Drawing;

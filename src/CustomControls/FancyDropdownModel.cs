@@ -7,9 +7,7 @@ namespace LanbeRix.CustomControls
     using System.Drawing.Text;
     using System.Linq;
     using System.Windows.Forms;
-    using Common.UI.Extensions;
     using PlayIt.Drawing.Icons;
-    using Extensions;
     using PlayIt.Changeable;
     using PlayIt.Common;
     using PlayIt.Common.UI.Extensions;

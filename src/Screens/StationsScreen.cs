@@ -10,7 +10,6 @@ using PlayIt.Common.Utils.Extensions;
 using PlayIt.Drawing;
 using PlayIt.Drawing.Icons;
 using PlayIt.Common.UI.ModelControlData;
-using LanbeRix.CustomDrawing;
 
 namespace LanbeRix.Screens {
 	public partial class StationsScreen : UserControl, IModelledControl<StationsScreenModel> {
