@@ -36,8 +36,7 @@ namespace LanbeRix.Auth
 			m_path = Path.Combine(dataFolder, "lanberix-uri");
 			m_tokenResponsePath = Path.Combine(dataFolder, "lanberix-tokenresponse");
 			// Runs _RefreshToken every 60·60·1000 ms, which is one hour.
-			var periodicTaskRunner = periodicTaskRunnerFactory.Create(60 * 60 * 1000, "RefreshToken");
-			periodicTaskRunner.Start(_RefreshToken);
+			periodicTaskRunnerFactory.Create(60 * 60 * 1000, "RefreshToken").Start(_RefreshToken);
 		}
 
 		#endregion
@@ -111,8 +110,7 @@ namespace LanbeRix.Auth
 
 			}
 
-			var u = new Uri(uri);
-			var query = HttpUtility.ParseQueryString(u.Query);
+			var query = HttpUtility.ParseQueryString(new Uri(uri).Query);
 			var code = query["code"];
 			var state = query["state"];
 

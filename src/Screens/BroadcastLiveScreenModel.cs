@@ -108,11 +108,9 @@ namespace LanbeRix.Screens
 			MenuDropdown = new MenuDropdownModel();
 			MenuDropdown.ItemClicked += (sender, args) =>
 			{
-				var clicked = args.Value;
-
 				// Items are matched by their label text, so these strings must stay identical to
 				// the labels built in MenuDropdownModel.
-				switch (clicked)
+				switch (args.Value)
 				{
 					case "Settings":
 					{
@@ -407,9 +405,7 @@ namespace LanbeRix.Screens
 
 		private void _SendTrackInformation()
 		{
-			var trackInformation = TrackInformation.Text.Value;
-
-			m_streamService.SendTrackInformation(trackInformation);
+			m_streamService.SendTrackInformation(TrackInformation.Text.Value);
 
 			// Stamped after the send so the following refresh shows "Sent".
 			m_lastSentTrackInformationTime = m_clock.GetTime();

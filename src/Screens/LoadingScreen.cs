@@ -42,7 +42,7 @@ namespace LanbeRix.Screens
         {
             m_model              = model;
             this.SetVisibleProperty(model.Visible);
-            m_textLabel.Text     = (string)model.Text;
+            m_textLabel.Text     = model.Text.Value;
 
             _UpdateText();
         }

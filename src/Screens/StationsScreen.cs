@@ -52,9 +52,8 @@ namespace LanbeRix.Screens {
 			m_logo.Top = m_selectLabel.Top - m_logo.Height - 50;
 			m_logo.Left = clientWidth / 2 - m_logo.Width / 2;
 
-			CanvasControl continueButton = m_continueButton;
-			continueButton.Top = m_dropDown.Bottom + 20;
-			continueButton.Left = clientWidth / 2 - continueButton.Width / 2;
+			m_continueButton.Top = m_dropDown.Bottom + 20;
+			m_continueButton.Left = clientWidth / 2 - m_continueButton.Width / 2;
 
 			// Only the vertical position is set, centring the label on the arrow; its Left stays
 			// where the designer put it.

@@ -44,9 +44,9 @@ namespace LanbeRix.Screens
             
             ContinueButton = new FancyButtonModel();
             ContinueButton.ButtonElement.Text.Value = "Continue";
-            // The button is only visible once a station is selected, so the cast normally receives
-            // a selected station.
-            ContinueButton.Click += (sender, args) => m_sessionService.SelectStation((StationApiDto)StationDropdown.SelectedObject);
+            // The button is only visible once a station is selected, so a click normally passes a
+            // selected station.
+            ContinueButton.Click += (sender, args) => m_sessionService.SelectStation(StationDropdown.SelectedObject.Value);
         }
     
         public FancyButtonModel ContinueButton { get; }

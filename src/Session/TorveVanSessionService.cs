@@ -39,8 +39,7 @@ namespace LanbeRix.Session
 
 			// Every 15 seconds, reload the station list and then the schedule, so the schedule
 			// query sees the current selection.
-			var scheduleBroadcastTaskRunner = periodicTaskRunnerFactory.Create(15000, "RefreshSchedule");
-			scheduleBroadcastTaskRunner.Start(() => {
+			periodicTaskRunnerFactory.Create(15000, "RefreshSchedule").Start(() => {
 				_RefreshStations();
 				_RefreshSchedule();
 			});
@@ -149,8 +148,7 @@ namespace LanbeRix.Session
 
 		public string GetCurrentOrNextEventId()
 		{
-			ScheduleEventApiDto currentOrNextEvent = _GetCurrentOrNextEvent();
-			return currentOrNextEvent?.Id;
+			return _GetCurrentOrNextEvent()?.Id;
 		}
 
 		public string GetEmail()
@@ -162,9 +160,8 @@ namespace LanbeRix.Session
 				return null;
 			}
 
-			StationApiDto firstStation = stations.FirstOrDefault();
 			// The email comes from the first station's account.
-			return firstStation?.Account.User.Email;
+			return stations.FirstOrDefault()?.Account.User.Email;
 		}
 
 		public bool LoadingStations { get; private set; }
@@ -196,10 +193,8 @@ namespace LanbeRix.Session
 
 			// Takes the first event, in the order the schedule lists them, that belongs to this
 			// account and has not yet ended. It may be the current slot or a later one.
-			ScheduleEventApiDto currentOrNextEvent = schedule.Events.FirstOrDefault(e => e.Collaborator_Id == selectedStation.Account.Id &&
-			                                                                             e.End >= m_clock.GetTime());
-
-			return currentOrNextEvent;
+			return schedule.Events.FirstOrDefault(e => e.Collaborator_Id == selectedStation.Account.Id &&
+			                                           e.End >= m_clock.GetTime());
 		}
 
 		private void _LoadStations()

@@ -62,7 +62,7 @@ namespace LanbeRix.Streaming
 				});
 
 			var timer = timerFactory.Create(50);
-			timer.AddHandler(this, "RefreshLevels", new EventHandler<TimerEventArgs>((sender, args) => _RefreshLevels()));
+			timer.AddHandler(this, "RefreshLevels", (sender, args) => _RefreshLevels());
 			timer.Start();
 
 			// NONSTOP keeps the mixer producing silence when no inputs are present, so the encoder
@@ -274,8 +274,7 @@ namespace LanbeRix.Streaming
 				return;
 			}
 
-			var currentOrNextEventId = m_sessionService.GetCurrentOrNextEventId();
-			if (m_disconnectedFromEventId == currentOrNextEventId)
+			if (m_disconnectedFromEventId == m_sessionService.GetCurrentOrNextEventId())
 			{
 				return;
 			}
