@@ -22,7 +22,7 @@ namespace LanbeRix.Auth
 		private readonly string m_clientId = "YOUR_CLIENT_ID";
 		private readonly string m_clientSecret = "YOUR_CLIENT_SECRET";
 		private readonly string m_redirectUri = "torvevan-broadcaster://callback";
-		private readonly string m_path;
+		private readonly string m_callbackUriPath;
 		private OAuthAccessTokenResponse m_accessTokenResponse;
 		private readonly string m_tokenResponsePath;
 		private string m_state;
@@ -33,7 +33,7 @@ namespace LanbeRix.Auth
 
 		public LoginHandler(IPeriodicTaskRunnerFactory periodicTaskRunnerFactory, string dataFolder)
 		{
-			m_path = Path.Combine(dataFolder, "lanberix-uri");
+			m_callbackUriPath = Path.Combine(dataFolder, "lanberix-uri");
 			m_tokenResponsePath = Path.Combine(dataFolder, "lanberix-tokenresponse");
 			// Runs _RefreshToken every 60·60·1000 ms, which is one hour.
 			periodicTaskRunnerFactory.Create(60 * 60 * 1000, "RefreshToken").Start(_RefreshToken);
@@ -70,28 +70,28 @@ namespace LanbeRix.Auth
 		/// </summary>
 		public void ProcessUriCallback(string uri)
 		{
-			File.WriteAllText(m_path, uri);
+			File.WriteAllText(m_callbackUriPath, uri);
 
 			var thisProcess = Process.GetCurrentProcess();
-			IntPtr ptr = IntPtr.Zero;
+			IntPtr mainWindowHandle = IntPtr.Zero;
 			var otherProcesses = Process.GetProcessesByName(thisProcess.ProcessName);
 
 			// Skips the current process. Refresh is needed so MainWindowHandle is current.
-			foreach (var _p in otherProcesses)
+			foreach (var otherProcess in otherProcesses)
 			{
-				if (_p.Id == thisProcess.Id)
+				if (otherProcess.Id == thisProcess.Id)
 					continue;
 
-				_p.Refresh();
-				ptr = _p.MainWindowHandle;
-				if (ptr != IntPtr.Zero)
+				otherProcess.Refresh();
+				mainWindowHandle = otherProcess.MainWindowHandle;
+				if (mainWindowHandle != IntPtr.Zero)
 					break;
 			}
 
-			if (ptr == IntPtr.Zero)
+			if (mainWindowHandle == IntPtr.Zero)
 				throw new LanbeRixNotRunningException($"Could not find process: {thisProcess.ProcessName}.");
 
-			SendMessage(ptr, CallbackGlobals.CallbackMessage, 0, IntPtr.Zero);
+			SendMessage(mainWindowHandle, CallbackGlobals.CallbackMessage, 0, IntPtr.Zero);
 		}
 
 		/// <summary>
@@ -100,10 +100,10 @@ namespace LanbeRix.Auth
 		/// </summary>
 		public void ReceiveStoredCallback()
 		{
-			var uri = File.ReadAllText(m_path);
+			var uri = File.ReadAllText(m_callbackUriPath);
 			try
 			{
-				File.Delete(m_path);
+				File.Delete(m_callbackUriPath);
 			}
 			catch (Exception)
 			{

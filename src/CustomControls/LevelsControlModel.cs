@@ -190,13 +190,13 @@ namespace LanbeRix.CustomControls
 						// row's threshold is 0.
 						var targetLevel = (rows - i - 1) * levelIncrement;
 
-						for (int outerIndex = 0; outerIndex < 2; outerIndex++)
+						for (int channel = 0; channel < 2; channel++)
 						{
-							var level = outerIndex == 0 ? left : right;
+							var level = channel == 0 ? left : right;
 
 							var brush = getBrush(level, targetLevel, i);
 
-							x = outerIndex == 0 ? levelsRect.Left : levelsRect.Right - diameter;
+							x = channel == 0 ? levelsRect.Left : levelsRect.Right - diameter;
 
 							g.FillEllipse(brush, x, y, diameter, diameter);
 						}

@@ -8,7 +8,7 @@ namespace LanbeRix.Streaming
 	/// </summary>
 	internal static class TrackInformationFileWatcher
 	{
-		private static string m_oldContent;
+		private static string s_oldContent;
 
 		public static void Start(ITrackInformationFromFileProvider trackInformationFromFileProvider, IStreamService sessionStreamService, IPeriodicTaskRunnerFactory periodicTaskRunnerFactory)
 		{
@@ -16,11 +16,11 @@ namespace LanbeRix.Streaming
 				.Start(() =>
 				{
 					var newContent = trackInformationFromFileProvider.Get().Content;
-					if (newContent != m_oldContent)
+					if (newContent != s_oldContent)
 					{
 						sessionStreamService.SendTrackInformation(newContent);
 					}
-					m_oldContent = newContent;
+					s_oldContent = newContent;
 				});
 		}
 	}
