@@ -25,9 +25,9 @@ namespace LanbeRix
 		public static readonly Color MicLiveOnInner = TorveVanRed;
 		public static readonly Color MicLiveOnInnerDark = TorveVanRedHover;
 
-		public static readonly Color HighLevel = Color.FromArgb(226, 35, 61);
-		public static readonly Color MidLevel = Color.FromArgb(232, 176, 0);
-		public static readonly Color LowLevel = Color.FromArgb(46, 170, 80);
+		public static readonly Color HighLevel = TorveVanRed;
+		public static readonly Color MidLevel = Yellow;
+		public static readonly Color LowLevel = Green;
 
 		/// <summary>
 		/// A new bitmap of the full logo on each read, so each screen owns its copy.

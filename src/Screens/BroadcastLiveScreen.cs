@@ -64,7 +64,7 @@ namespace LanbeRix.Screens
             // The station name auto-sizes, so a new name changes its width and the header has to
             // be re-aligned.
             m_stationName.SizeChanged += (sender, args) => _PositionControls();
-            m_split.Panel2.BackColor = Color.FromArgb(46, 46, 46);
+            m_split.Panel2.BackColor = BrandColors.VeryDarkGrey;
 
             // The track text box width depends on whether the send button is shown, so layout
             // reruns when that changes.
