@@ -13,15 +13,6 @@ namespace LanbeRix.Screens
 
     public partial class BroadcastLiveScreen : UserControl, IModelledControl<BroadcastLiveScreenModel>, IMessageFilter
     {
-        private const int WM_KEYDOWN = 0x0100;
-        private const int WM_SYSKEYDOWN = 0x0104;
-        private const int WM_LBUTTONUP = 0x0202;
-        private const int WM_RBUTTONUP = 0x0205;
-        private const int WM_MBUTTONUP = 0x0208;
-        private const int WM_NCLBUTTONUP = 0x00A2;
-        private const int WM_NCRBUTTONUP = 0x00A5;
-        private const int WM_NCMBUTTONUP = 0x00A8;
-
         private BroadcastLiveScreenModel m_model;
 
         public BroadcastLiveScreen()
@@ -130,20 +121,20 @@ namespace LanbeRix.Screens
             // Any mouse button release anywhere on this thread's windows, in client or non-client
             // areas, closes the menu dropdown. The filter runs before the target control handles
             // the release.
-            if (m.Msg == WM_LBUTTONUP ||
-                m.Msg == WM_RBUTTONUP ||
-                m.Msg == WM_MBUTTONUP ||
-                m.Msg == WM_NCLBUTTONUP ||
-                m.Msg == WM_NCRBUTTONUP ||
-                m.Msg == WM_NCMBUTTONUP)
+            if (m.Msg == NativeMethods.WM_LBUTTONUP ||
+                m.Msg == NativeMethods.WM_RBUTTONUP ||
+                m.Msg == NativeMethods.WM_MBUTTONUP ||
+                m.Msg == NativeMethods.WM_NCLBUTTONUP ||
+                m.Msg == NativeMethods.WM_NCRBUTTONUP ||
+                m.Msg == NativeMethods.WM_NCMBUTTONUP)
             {
                 // SetModel must have run before any message reaches this filter, because the
                 // filter is registered in the constructor.
                 m_model.MenuDropdownShown.Value = false;
             }
 
-            if (m.Msg == WM_KEYDOWN ||
-                m.Msg == WM_SYSKEYDOWN)
+            if (m.Msg == NativeMethods.WM_KEYDOWN ||
+                m.Msg == NativeMethods.WM_SYSKEYDOWN)
             {
                 // For key-down messages, WParam carries the virtual key code, which maps directly
                 // onto Keys.
