@@ -28,11 +28,11 @@ namespace LanbeRix.Session
         void SelectStation(StationApiDto station);
         void ClearStation();
 
-        /// <summary>
-        /// Durations are nullable, presumably absent when no event applies.
-        /// </summary>
         bool IsLiveAnytimeEnabled();
 
+        /// <summary>
+        /// Durations are nullable, absent when no event applies.
+        /// </summary>
         Duration? GetTimeRemaining();
         Duration? GetTimeToCurrentOrNextEvent();
 
