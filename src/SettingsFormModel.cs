@@ -34,11 +34,11 @@ namespace LanbeRix
             CancelButton.ButtonElement.FontSize.Value = 11f;
             CancelButton.ButtonElement.Text.Value = "Cancel";
 
-            OkButton.Click += delegate(Object sender, EventArgs args)
+            OkButton.Click += delegate(object sender, EventArgs args)
             {
                 PressOk();
             };
-            CancelButton.Click += delegate(Object sender, EventArgs args)
+            CancelButton.Click += delegate(object sender, EventArgs args)
             {
                 PressCancel();
             };
@@ -84,7 +84,7 @@ namespace LanbeRix
             TextFile.Value = settings.TrackInformationFile;
             // Keeps TextFileVisible in step when the mode changes after construction; the call
             // below sets it for the initial mode.
-            TrackInformationModeSelection.Changed += delegate (Object sender, ChangedEventArgs<TrackInformationMode> args)
+            TrackInformationModeSelection.Changed += delegate (object sender, ChangedEventArgs<TrackInformationMode> args)
             {
                 _UpdateUI();
             };
@@ -92,16 +92,16 @@ namespace LanbeRix
         }
 
         public ChangeableProperty<TrackInformationMode> TrackInformationModeSelection { get; } = new ChangeableProperty<TrackInformationMode>(TrackInformationMode.Manual);
-        public ChangeableProperty<Boolean> TextFileVisible { get; } = new ChangeableProperty<Boolean>(false);
-        public ChangeableProperty<String> TextFile { get; } = new ChangeableProperty<String>();
+        public ChangeableProperty<bool> TextFileVisible { get; } = new ChangeableProperty<bool>(false);
+        public ChangeableProperty<string> TextFile { get; } = new ChangeableProperty<string>();
 
         public FancyButtonModel OkButton { get; } = new FancyButtonModel();
         public FancyButtonModel CancelButton { get; } = new FancyButtonModel();
 
         public ComboBoxModel<InputDeviceInfo> MusicAudioInput { get; }
         public ComboBoxModel<InputDeviceInfo> MicAudioInput { get; }
-        public ComboBoxModel<Int32> BroadcastQuality { get; }
-        public ComboBoxModel<Int32> DuckingLevel { get; }
+        public ComboBoxModel<int> BroadcastQuality { get; }
+        public ComboBoxModel<int> DuckingLevel { get; }
 
         /// <summary>
         /// Loads the current settings and overwrites only the fields this form edits, so other
@@ -119,7 +119,7 @@ namespace LanbeRix
             m_settingsService.SetSettings(settings);
         }
 
-        protected override Boolean _Validate()
+        protected override bool _Validate()
         {
             if (MusicAudioInput.SelectedObject?.Id == MicAudioInput.SelectedObject?.Id)
             {
@@ -129,7 +129,7 @@ namespace LanbeRix
             // Only a path that is null or empty is refused; the file's existence is not checked
             // here.
             if (TrackInformationModeSelection.Value == TrackInformationMode.FromFile
-                && String.IsNullOrEmpty(TextFile.Value))
+                && string.IsNullOrEmpty(TextFile.Value))
             {
                 _ShowErrorMessage("Please select a location for the track information text file.");
                 return false;
@@ -160,14 +160,14 @@ namespace LanbeRix
             TextFileVisible.Value = TrackInformationModeSelection.Value == TrackInformationMode.FromFile;
         }
 
-        private String _DescribeDuckingLevel(Int32 level)
+        private string _DescribeDuckingLevel(int level)
         {
             return $"{level}%";
         }
-        private String _DescribeBroadcastQuality(Int32 quality)
+        private string _DescribeBroadcastQuality(int quality)
         {
             // The suffix is taken from the connection state at the moment each item is described.
-            String connectedDisclaimer = m_streamService.IsConnected() ? " (disconnect to change)" : "";
+            string connectedDisclaimer = m_streamService.IsConnected() ? " (disconnect to change)" : "";
             switch (quality)
             {
                 case 192: return "CD (192kbps)" + connectedDisclaimer;
